@@ -165,7 +165,17 @@ namespace ZENLEREX.Win.Frm
     public void UpdateQueryData(DataTable SavedData)
     {
       foreach ( DataRow Row in SavedData.Rows )
-        this.QueryData.LoadDataRow(Row.ItemArray, true);
+      {
+        object[] Key = new object[this.QueryData.PrimaryKey.Length];
+        for ( int i = 0; i < Key.Length; i++ )
+          Key[i] = Row[this.QueryData.PrimaryKey[i].ColumnName];
+
+        DataRow Old = this.QueryData.Rows.Find(Key);
+        if ( Old == null )
+          this.QueryData.Rows.Add(Row.ItemArray);
+        else
+          Old.ItemArray = Row.ItemArray;
+      }
     }
 
     private Control Input(DataRow Style)
