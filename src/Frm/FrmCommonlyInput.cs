@@ -123,12 +123,9 @@ namespace ZENLEREX.Win.Frm
     public void CommonlyInputGetData(DataSet InDataSet)
     {
       DataTable Record = InDataSet.Tables.Add(this.MainTableName);
-      foreach ( DataRow Style in this.InputStyles )
-        Record.Columns.Add(Style["FieldName"].ToString());
-
       DataRow Row = Record.Rows.Add(new object[0]);
       foreach ( DataRow Style in this.InputStyles )
-        Row[Style["FieldName"].ToString()] = this.Input(Style).Text;
+        Row[Record.Columns.Add(Style["FieldName"].ToString())] = this.Input(Style).Text;
     }
 
     /// <summary>
@@ -146,17 +143,18 @@ namespace ZENLEREX.Win.Frm
     /// </summary>
     public void UpdateQueryCondition()
     {
-      string[] ColumnCodes = this.QueryConditionObjectCode.Split(',');
       if ( this.QueryCondition == null )
       {
         this.QueryCondition = new DataTable("QueryCondition");
-        foreach ( string ColumnCode in ColumnCodes )
-          this.QueryCondition.Columns.Add(ColumnCode);
         this.QueryCondition.Rows.Add(new object[0]);
       }
 
-      foreach ( string ColumnCode in ColumnCodes )
+      foreach ( string ColumnCode in this.QueryConditionObjectCode.Split(',') )
+      {
+        if ( this.QueryCondition.Columns.Contains(ColumnCode) == false )
+          this.QueryCondition.Columns.Add(ColumnCode);
         this.QueryCondition.Rows[0][ColumnCode] = this.Controls[ColumnCode].Text;
+      }
     }
 
     /// <summary>
