@@ -168,6 +168,7 @@ namespace ZENLEREX.Client.Gy
       FormObj.QueryData = QueryReturnTable;
       FormObj.OperationState = (int)OperationStates.Insert;
       FormObj.ShowDialog();
+      FormObj.Dispose();
     }
     /// <summary>
     /// 在Grid中浏览或是修改记录的操作方法
@@ -190,6 +191,7 @@ namespace ZENLEREX.Client.Gy
       // Sharing the list's result table lets the dialog update the grid in place after a save.
       FormObj.QueryData = QueryReturnTable;
       FormObj.ShowDialog();
+      FormObj.Dispose();
     }
 
     private void DeleteButtonOperation()
@@ -216,6 +218,7 @@ namespace ZENLEREX.Client.Gy
     Gy_CheckLevelList FormObj = new Gy_CheckLevelList();
     FormObj.BillCode=BillCode;
     FormObj.ShowDialog();
+    FormObj.Dispose();
 	}
     #endregion
 
