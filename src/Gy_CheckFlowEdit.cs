@@ -120,13 +120,13 @@ namespace ZENLEREX.Client.Gy
         }
 
         RelValue = true;
-        MessageWindow.Show("保存完毕！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
+        MessageBox.Show("保存完毕！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
       }
       else
       {      
         // A failed call is expected to return a table named "Exception" with at least one row
         // carrying "Message"; this line throws if it does not.
-        MessageWindow.Show(ReturnDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+        MessageBox.Show(ReturnDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
       }
 
       return RelValue;
@@ -145,7 +145,7 @@ namespace ZENLEREX.Client.Gy
         // reports it and refuses to show stale data.
         if ( OutDataSet.Tables[MainTableName].Rows.Count == 0 )
         {
-          MessageWindow.Show("当前记录已被删除！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+          MessageBox.Show("当前记录已被删除！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
           return false;
         }
 
@@ -179,7 +179,7 @@ namespace ZENLEREX.Client.Gy
         InDataSet.Tables.Remove("QueryCondition");
         InDataSet.Dispose();
         
-        MessageWindow.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+        MessageBox.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
         return false;
       }
     }

@@ -27,7 +27,7 @@ namespace ZENLEREX.Win.Common
       if ( StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet) && OutDataSet.Tables[0].Rows.Count > 0 )
         return true;
 
-      MessageWindow.Show("您没有此项操作的权限！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+      MessageBox.Show("您没有此项操作的权限！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
       return false;
     }
 

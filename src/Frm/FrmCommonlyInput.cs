@@ -109,7 +109,7 @@ namespace ZENLEREX.Win.Frm
       foreach ( DataRow Style in this.InputStyles )
         if ( Style["NotNull"].ToString() == "true" && this.Input(Style).Text.Trim() == "" )
         {
-          MessageWindow.Show(Style["Caption"] + "不能为空！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+          MessageBox.Show(Style["Caption"] + "不能为空！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
           this.Input(Style).Focus();
           return false;
         }

@@ -120,14 +120,14 @@ namespace ZENLEREX.Win.Frm
         foreach ( ToolBarButton Button in this.toolBarBase.Buttons )
           if ( Button.Tag != null )
             HelpText += Button.Text + "：" + Button.ToolTipText + "\n";
-        MessageWindow.Show(HelpText,StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
+        MessageBox.Show(HelpText,StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
       }
       base.OnKeyDown(e);
     }
 
     private void ShowServerMessage(DataSet OutDataSet)
     {
-      MessageWindow.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
+      MessageBox.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Stop);
     }
   }
 }
