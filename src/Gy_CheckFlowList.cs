@@ -79,7 +79,7 @@ namespace ZENLEREX.Client.Gy
       // 
       this.gridQuery1.Name = "gridQuery1";
       this.gridQuery1.Rows.Count = 2;
-      this.gridQuery1.DoubleClick += new System.EventHandler(this.gridBaseSetQuery_DoubleClick);
+      this.gridQuery1.DoubleClick += new System.EventHandler(this.gridQuery1_DoubleClick);
       this.toolBarBase.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
                                                                                     this.BrowseButton,
                                                                                     this.CopyButton,
@@ -95,7 +95,7 @@ namespace ZENLEREX.Client.Gy
                                                                                     this.ExitButton});
       this.toolBarBase.Name = "toolBarBase";
       this.toolBarBase.Size = new System.Drawing.Size(1152, 43);
-      this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.BaseSettoolBar_ButtonClick);
+      this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarBase_ButtonClick);
       this.imageListBase.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListBase.ImageStream")));
       this.TitleBar.Name = "TitleBar";
 
@@ -228,12 +228,12 @@ namespace ZENLEREX.Client.Gy
       this.QueryOperation();
     }
 
-    private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
+    private void gridQuery1_DoubleClick(object sender, System.EventArgs e)
     {      
        BrowseRowOperation((int)OperationStates.Browse,false);
     }
 
-    private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+    private void toolBarBase_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
     {
       // Separator buttons have no Tag, so clicks on them are ignored here.
       if ( e.Button.Tag == null )
